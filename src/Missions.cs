@@ -77,17 +77,19 @@ public class Missions : MonoBehaviour
 
 	public void StartMissionMessage (float showtime,string str)
 	{ 
-		// Stops any message still being typed. l is not reset and the text is not cleared, so
-		// typing resumes from index l.
+		// Stops any message still being typed and starts from the first letter on a cleared label.
 		StopAllCoroutines ();
+		l = 0;
+		missionTextMesh.text = string.Empty;
 		missionTextMesh.gameObject.SetActive (true);
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine (showtime, str));
 	}
 	public void StartMissionMessage ()
 	{ 
-		// Unlike the overload above, this one doesn't stop a running chain, so two chains could
-		// append at once.
+		StopAllCoroutines ();
+		l = 0;
+		missionTextMesh.text = string.Empty;
 		missionTextMesh.gameObject.SetActive (true);
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine2 (mission2));
@@ -137,7 +139,7 @@ public class Missions : MonoBehaviour
 	{
 		if (l < st.Length) {
 			// Same rule as missionOne: st must not be longer than mission2. l is shared with
-			// missionOne and only ever increases.
+			// missionOne.
 			missionTextMesh.text = missionTextMesh.text + mission2 [l];
 			l++;
 		} else {
@@ -147,5 +149,6 @@ public class Missions : MonoBehaviour
 	}
 	void DeActiveUIlable ()
 	{		
+		missionTextMesh.gameObject.SetActive (false);
 	}
 }
