@@ -36,8 +36,8 @@ public class StopTarffic : MonoBehaviour {
 					transform.GetChild(1).GetComponent<tyrerotate>().enabled=false;
 					transform.GetChild(2).GetComponent<tyrerotate>().enabled=false;
 					transform.GetChild(3).GetComponent<tyrerotate>().enabled=false;
-					// A new restart is scheduled on every frame the hit persists, so several can
-					// be pending at once.
+					// A new hit replaces the pending restart, so the car drives on 5 s after the way is clear.
+					StopCoroutine("MoveAgain");
 					StartCoroutine("MoveAgain");
 				}
 			}
