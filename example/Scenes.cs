@@ -58,7 +58,7 @@ public static class Scenes
 		}
 		for (int i = 0; i < 3; i++) {
 			start.playerpositions [i] = Make ("playerposition" + i, null, true);
-			start.playerpositions [i].transform.position = new Vector3 (8 * i - 8, 0, 0);
+			start.playerpositions [i].transform.position = new Vector3 (6 * i - 9, 0, 0);
 			start.enemypositions [i] = Make ("wave" + i, null, false);
 		}
 		start.infobtnlaserman = Make ("infolaserman", null, false);
