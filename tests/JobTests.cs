@@ -62,7 +62,15 @@ public class JobTests
 		return button.GetComponent<Button> ().enabled && !button.transform.GetChild (0).gameObject.activeSelf;
 	}
 
-	static GameObject FailedDialog => GameObject.FindWithTag ("MainCamera").GetComponent<GameDialogs> ().failed;
+	static void FailedDialogShowsThreeSecondsLaterAndTimeStops ()
+	{
+		GameObject dialog = GameObject.FindWithTag ("MainCamera").GetComponent<GameDialogs> ().failed;
+		Host.Run (2.9f);
+		Assert.False (dialog.activeSelf);
+		Host.Run (0.1f);
+		Assert.True (dialog.activeSelf);
+		Assert.Equal (0f, Time.timeScale);
+	}
 
 	[Fact]
 	public void SelectionUnlocksTheOpenLevels ()
@@ -220,11 +228,7 @@ public class JobTests
 		Host.Step ();
 		CameraFollow camera = start.mainCamera2.GetComponent<CameraFollow> ();
 		Assert.Equal (camera.target.position + camera.offset, start.mainCamera2.transform.position);
-		Host.Run (2.9f);
-		Assert.False (FailedDialog.activeSelf);
-		Host.Run (0.1f);
-		Assert.True (FailedDialog.activeSelf);
-		Assert.Equal (0f, Time.timeScale);
+		FailedDialogShowsThreeSecondsLaterAndTimeStops ();
 	}
 
 	[Fact]
@@ -240,11 +244,7 @@ public class JobTests
 		Host.Step ();
 		Assert.True (herohealth.lifeEnd);
 		Assert.False (start.buttons [0].activeSelf || start.joysticks [0].activeSelf);
-		Host.Run (2.9f);
-		Assert.False (FailedDialog.activeSelf);
-		Host.Run (0.1f);
-		Assert.True (FailedDialog.activeSelf);
-		Assert.Equal (0f, Time.timeScale);
+		FailedDialogShowsThreeSecondsLaterAndTimeStops ();
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ namespace UnityEngine
 				(copy as MonoBehaviour)?.Forget ();
 				clone.Attach (copy);
 			}
-			foreach (Transform child in original.transform.children.ToList ())
+			foreach (Transform child in original.transform.children)
 				Clone (child.gameObject, clone.transform);
 			return clone;
 		}
