@@ -26,7 +26,7 @@ public class herohealth : MonoBehaviour {
 		// Zero still counts as alive with an empty bar; only a negative count ends the level.
 		if (lifecount >= 0) {
 			healthbar.GetComponent<Image>().fillAmount = lifecount; 
-		} else {
+		} else if (lifeEnd == false) {
 			lifeEnd = true;
 			buttons [0].SetActive (false); 
 			buttons [1].SetActive (false); 
