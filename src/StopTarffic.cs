@@ -49,5 +49,9 @@ public class StopTarffic : MonoBehaviour {
 		
 		yield return new WaitForSeconds(5);
 		transform.GetComponent<SWS.splineMove>().StartMove2();
+		transform.GetChild(0).GetComponent<tyrerotate>().enabled=true;
+		transform.GetChild(1).GetComponent<tyrerotate>().enabled=true;
+		transform.GetChild(2).GetComponent<tyrerotate>().enabled=true;
+		transform.GetChild(3).GetComponent<tyrerotate>().enabled=true;
 	}
 }
