@@ -191,7 +191,7 @@ public class lvlStart : MonoBehaviour
 		map.transform.GetChild(0).GetChild (0).GetChild (1).GetComponent<Image> ().enabled = false;
 		map.transform.GetChild(0).GetChild (1).GetComponent<Image> ().enabled = false;
 		// The blast instance is removed after 0.5 s whatever the particle length.
-		GameObject houseblast = Instantiate (blastparticles, newposition.transform.position, newposition.transform.rotation) as GameObject;
+		GameObject houseblast = Instantiate (blastparticles, newposition.transform.position, newposition.transform.rotation);
 		Destroy (houseblast, 0.5f);
 		// The added Rigidbody hands newposition to physics. Running this again adds another
 		// Rigidbody to the same object.
@@ -217,7 +217,7 @@ public class lvlStart : MonoBehaviour
 		// Level 1 keeps the player where the scene placed it. Other levels move it to the
 		// PlayerPosition entry.
 		if (LevelManager.Instance.currentLevel.levelNumber != 1) {
-			players [LevelManager.Instance.currentLevel.gameEnvirement].transform.position = new Vector3 (playerpositions [LevelManager.Instance.currentLevel.PlayerPosition].transform.position.x, playerpositions [LevelManager.Instance.currentLevel.PlayerPosition].transform.position.y, playerpositions [LevelManager.Instance.currentLevel.PlayerPosition].transform.position.z);
+			players [LevelManager.Instance.currentLevel.gameEnvirement].transform.position = playerpositions [LevelManager.Instance.currentLevel.PlayerPosition].transform.position;
 		}
 		enemypositions [LevelManager.Instance.currentLevel.EnemyWave].SetActive (true);
 		GetComponent<EnemySpawner> ().eneCount = LevelManager.Instance.currentLevel.enemycount;
