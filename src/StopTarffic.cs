@@ -20,10 +20,10 @@ public class StopTarffic : MonoBehaviour {
 
 
 			var direction = raycube.transform.TransformDirection(Vector3.forward*6f);
-			Debug.DrawRay(raycube.transform.position+new Vector3 ( frontoffSets.x,frontoffSets.y,frontoffSets.z), direction, Color.red);
+			Debug.DrawRay(raycube.transform.position+frontoffSets, direction, Color.red);
 
 			// The debug line is drawn 6 units long, but the hit test reaches only 2 units.
-			if (Physics.Raycast(raycube.transform.position+new Vector3 ( frontoffSets.x,frontoffSets.y,frontoffSets.z), direction, out hit, 2))
+			if (Physics.Raycast(raycube.transform.position+frontoffSets, direction, out hit, 2))
 			{
 				// Only these four tags stop the car; other colliders are ignored.
 				if(hit.collider.tag=="Player" ||hit.collider.tag=="Enemy"||hit.collider.tag=="BEnemy"||hit.collider.tag=="traffic")
