@@ -32,14 +32,12 @@ public class SelectionScene : MonoBehaviour
 
 	void Start ()
 	{
-		int checkfor=1;
 		// Buttons are looked up by name, so objects Button1 up to the unlocked count must exist,
 		// or Find returns null.
 		for(int t=1;t<=unlockedLevels;t++)
 		{
 			GameObject.Find("Button" + t).transform.GetChild (0).gameObject.SetActive (false);
 			GameObject.Find("Button" + t).GetComponent<Button>().enabled=true;
-			checkfor=t;
 		}
 		Time.timeScale = 1f;
 	}	
