@@ -8,14 +8,14 @@ using Xunit;
 // The engine stand-in is one static host, so the tests take turns.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
 	const string Mission9 = "Clear the area and kill Robots rogue heroes. Play as hammer hero.";
 	const string Mission2 = "Criminal is Breaking Out his Gang Members";
 	readonly StringWriter output = new StringWriter ();
 	readonly StringWriter errors = new StringWriter ();
 
-	public JobTests ()
+	public GameTests ()
 	{
 		Console.SetOut (output);
 		Console.SetError (errors);
